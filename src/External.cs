@@ -1,0 +1,213 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// External drives one student program: it sends the goal, reads one line per physics step, applies
+/// moves and paints to the grid, and replies on the same streams.
+/// </summary>
+public class External : MonoBehaviour
+{
+    [SerializeField] private int count;
+    [SerializeField] private int maxTime;
+    [SerializeField] private Solution solution;
+
+    [SerializeField] private SudokuGrid grid;
+    [SerializeField] private SudokuGrid testGrid;
+
+    [SerializeField] private Text timerText;
+    [SerializeField] private Log    log;
+
+    private Subprocess process;
+
+    public Action<int> testsCompleted;
+
+    public System.Action processExited;
+
+    private int time;
+    private bool running;
+
+    private void OnValidate()
+    {
+        log = GetComponent<Log>();
+    }
+
+    public void RunTests()
+    {
+        time = maxTime;
+
+         // Stops any earlier timer so that two countdowns never run at once after a second start.
+         StopAllCoroutines(); StartCoroutine(Timer());
+
+        RunNext();
+    }
+
+    private IEnumerator Timer()
+    {
+        // Counts down once a second to zero, showing minutes:seconds without padding, so 65
+        // seconds shows "1:5".
+        while (time >= 0)
+        {
+            timerText.text = (time/60) + ":" + (time%60);
+            yield return new WaitForSeconds(1);
+            time--;
+        }
+
+        // When time is up the program is told "Done!" even if it already solved the goal.
+        log.LogMsg("Sent: Done!");
+        process.Write("Done!");
+    }
+
+    internal string Load(string path)
+    {
+        log.Clear();
+
+        // Without an existing script file no process is created and null is returned, which keeps
+        // the menu buttons disabled.
+        if (path == null || path == string.Empty || !System.IO.File.Exists(path))
+        {
+            log.LogMsg("Couldn't find bat/sh file");
+            return null;
+        }
+
+        process = new Subprocess(path);
+
+        // Exit runs on the process event thread, not on Unity's main thread.
+        process.exited  += (a) => { Exit();        };
+        process.error += (msg) => { log.LogMsg(msg); };
+
+        process.Start();
+
+
+        // Takes the file name after the last '/' and drops its last four characters, so
+        // ".../ab12.bat" gives "ab12"; a Windows path with '\' keeps the full path.
+        var studentID = path.Substring(path.LastIndexOf("/")+1, path.Length - path.LastIndexOf("/")-5);
+        Debug.Log(studentID);
+        return studentID;
+    }
+
+    private void Exit()
+    {
+        log.LogMsg("Your program exited!");
+        processExited?.Invoke();
+    }
+
+    private void FixedUpdate()
+    {
+        // Reads at most one line per fixed step, so a burst of output is handled over several
+        // steps.
+        if (process != null && running) {
+            
+            string attempt = process.Read();
+
+            if (attempt != null)
+            {
+                log.LogMsg("Received: " + attempt);
+
+                // Stops reading after a solve; later output waits in the queue until the next test
+                // starts.
+                if (TrySolution(attempt)) {
+                    running = false;
+                    log.LogMsg("Sent: Solved!");
+                    process.Write("Solved!");
+                }
+            }
+        }
+    }
+
+    private void TryQuestion(string question)
+    {
+        // Questions match on the start of the line; "Goal" gets no reply when there is no
+        // solution.
+        if (question.StartsWith("State"))
+        {
+            log.LogMsg("Sent: "+grid.ToString()); process.Write(grid.ToString()); return;
+        }
+        else if (question.StartsWith("Goal"))
+        {
+            if (solution != null) {
+                log.LogMsg("Sent: "+ solution.ToString()); process.Write(solution.ToString()); return;
+            }
+        }
+        else if (question.StartsWith("Reset"))
+        {
+            grid.Reset(); return;
+        }
+        else
+        {
+            log.LogMsg("Can't parse: " + question);
+        }
+    }
+
+    private bool TrySolution(string attempt)
+    {
+        // "Move" is checked before "Set", so a line containing both is treated as a move.
+        if (attempt.Contains("Move"))
+        {
+            // The two digits after the last 't' are the slot index, so "Move(t07)" gives 7; a
+            // one-digit label or missing text throws and is reported as an argument error.
+            try { var index = int.Parse(attempt.Substring(attempt.LastIndexOf("t")+1, 2)); if (!grid.Move(index)) { log.LogMsg("Sent: Action not possible"); process.Write("Action not possible"); } }
+            catch {                                                                           log.LogMsg("Sent: Error with action argument"); process.Write("Error with action argument"); }
+
+            // The goal is checked even after a rejected action, since the grid may already match.
+            if (Check()) { return true; }
+        }
+        else if (attempt.Contains("Set"))
+        {
+            try
+            {
+                var index =      int.Parse(attempt.Substring(attempt.LastIndexOf("t")+1, 2));
+                var colour = SudokuSlot.Colour.Blue;
+
+                // The colour is matched anywhere in the lowercase line; neither word is an
+                // argument error.
+                if (attempt.ToLower().Contains("red")) { colour = SudokuSlot.Colour.Red; }
+                else if (attempt.ToLower().Contains("blue")) { colour = SudokuSlot.Colour.Blue; }
+                else { throw new Exception(); }
+
+                if (!grid.Set(index, colour)) { log.LogMsg("Sent: Action not possible"); process.Write("Action not possible"); }
+            }
+            catch
+            {
+                log.LogMsg("Sent: Error with action argument"); process.Write("Error with action argument");
+            }
+
+            if (Check()) { return true; }
+        }
+        else
+        {
+            TryQuestion(attempt);
+        }
+
+
+        return false;
+    }
+
+    private bool Check()
+    {
+        // The goal grid is compared with the live grid, with only painted goal slots required to
+        // match.
+        return solution.Equals(grid);
+    }
+
+    /// <summary>
+    /// Resets the live grid and builds a new random goal on the test grid before the goal is sent.
+    /// </summary>
+    public void RunNext()
+    {
+        timerText.text = "";
+        grid.Reset();
+        solution = new Solution(testGrid);
+        var goal = solution.ToString();
+        log.LogMsg("Sent: "+goal); process.Write(goal);
+        running = true;
+    }
+
+    public void RunTest()
+    {
+        RunNext();
+    }
+}

@@ -1,0 +1,59 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SudokuMenu : MonoBehaviour
+{
+    [SerializeField] private Button runTestsButton;
+    [SerializeField] private Button runTestButton;
+    [SerializeField] private InputField path;
+
+
+    [SerializeField] private External external;
+    [SerializeField] private SudokuGrid grid;
+
+    private string studentID;
+    private void OnValidate()
+    {
+        external = GetComponent<External>();
+        // Registered in the editor validate step, so the handler may be added more than once or
+        // not at all at play time.
+        external.processExited += () => { runTestsButton.interactable = false; runTestButton.interactable = false; };
+    }
+
+    public void Randomize()
+    {
+        external.RunTest();
+    }
+
+    public void Load()
+    {
+        studentID = external.Load(path.text);
+
+        if (studentID != null) {
+            runTestsButton.interactable = true;
+            runTestButton.interactable = true;
+        }
+        else {
+            runTestsButton.interactable = false;
+            runTestButton.interactable = false;
+        }
+    }
+
+    public void Run()
+    {
+        runTestButton.interactable = false;
+        runTestsButton.interactable = false;
+
+        external.RunTests();
+
+        // Subscribed after the run starts and once per click, so repeated runs add repeated
+        // handlers.
+        external.testsCompleted += (success) => { File.AppendAllText("results.txt", studentID+":"+success+"\n"); };
+    }
+
+    public void Exit()
+    {
+        UnityEngine.Application.Quit();
+    }
+}
