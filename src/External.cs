@@ -198,7 +198,6 @@ public class External : MonoBehaviour
     /// </summary>
     public void RunNext()
     {
-        timerText.text = "";
         grid.Reset();
         solution = new Solution(testGrid);
         var goal = solution.ToString();
@@ -208,6 +207,7 @@ public class External : MonoBehaviour
 
     public void RunTest()
     {
+        timerText.text = "";
         RunNext();
     }
 }

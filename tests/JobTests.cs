@@ -1,0 +1,180 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// One test a job of shared/jobs.md, through the example's scene and clicks.
+/// </summary>
+public class JobTests
+{
+    [Fact]
+    public void LoadEnablesTheRunButtonsOnlyForAnExistingScript()
+    {
+        var scene = Students.Play();
+
+        scene.Click("load");
+        Assert.Equal("Couldn't find bat/sh file\n", scene.logText.text);
+        scene.Click("load /no/such/student.sh");
+        Assert.False(scene.runTestsButton.interactable || scene.runTestButton.interactable);
+
+        scene.Click("load " + Students.Path("echo.sh"));
+        Assert.True(scene.runTestsButton.interactable && scene.runTestButton.interactable);
+    }
+
+    [Fact]
+    public void RunTestsCountsDownAndSaysDone()
+    {
+        var scene = Students.Play(maxTime: 1);
+        scene.Click("load " + Students.Path("echo.sh"));
+
+        scene.Click("run");
+        Assert.Equal("0:1", scene.timerText.text);
+        Assert.False(scene.runTestsButton.interactable || scene.runTestButton.interactable);
+
+        Students.FrameUntil(scene, "got Done!");
+        Assert.Equal("0:0", scene.timerText.text);
+        Assert.Contains("Sent: Done!", scene.logText.text);
+    }
+
+    [Fact]
+    public void RunTestResetsTheBoardAndSendsOneGoalMadeOnTheTestBoard()
+    {
+        var scene = Students.Play();
+        scene.Click("load " + Students.Path("echo.sh"));
+        scene.grid.Set(7, SudokuSlot.Colour.Red);
+
+        scene.Click("test");
+
+        var goal = scene.testGrid.ToString();
+        Assert.Equal(8, Regex.Matches(goal, @"(Red|Blue)\(").Count);
+        Assert.StartsWith("At(t12),Adj(", scene.grid.ToString());
+        Students.FrameUntil(scene, "got " + goal);
+        Assert.Contains("Sent: " + goal, scene.logText.text);
+        Assert.Equal("", scene.timerText.text);
+    }
+
+    [Fact]
+    public void StudentLinesAreAnswered()
+    {
+        var scene = Students.Play();
+        scene.Click("load " + Students.Path("answers.sh"));
+        scene.Click("test");
+
+        Students.FrameUntil(scene, "Received: Hello");
+        var expected = new[]
+        {
+            "Received: State", "Sent: At(t12),Adj(",
+            "Received: Move(t07)", "Received: Set(t08, red)", "Received: State", "Sent: At(t07),Red(t08),Adj(",
+            "Received: Move(t13)", "Sent: Action not possible",
+            "Received: Move(tx)", "Sent: Error with action argument",
+            "Received: Set(t09, green)", "Sent: Error with action argument",
+            "Received: Goal", "Sent: " + scene.testGrid.ToString(),
+            "Received: Reset", "Received: Hello", "Can't parse: Hello",
+        };
+        var log = scene.logText.text;
+        var at = 0;
+        foreach (var line in expected) { at = log.IndexOf(line, at); Assert.True(at >= 0, line + " missing in order:\n" + log); }
+        Assert.StartsWith("At(t12),Adj(", scene.grid.ToString());
+    }
+
+    [Fact]
+    public void TheProgramsEndAndErrorStreamReachTheLog()
+    {
+        var scene = Students.Play();
+        scene.Click("load " + Students.Path("quits.sh"));
+
+        Students.FrameUntil(scene, "Your program exited!");
+        Students.FrameUntil(scene, "oops");
+        Assert.False(scene.runTestsButton.interactable || scene.runTestButton.interactable);
+    }
+
+    [Fact]
+    public void TheBoardShowsLabelsRobotAndPaint()
+    {
+        var scene = Students.Play();
+        var slots = scene.grid.slots;
+
+        Assert.Equal(Enumerable.Range(0, 25).Select(i => "t" + i.ToString("00")), slots.Select(s => s.label));
+        Assert.Same(slots[12], scene.grid.WallE);
+        Assert.Equal(new[] { 12 }, Enumerable.Range(0, 25).Where(i => slots[i].GetComponent<RawImage>().texture != null));
+
+        scene.grid.Set(7, SudokuSlot.Colour.Red);
+        scene.grid.Set(13, SudokuSlot.Colour.Blue);
+        Assert.Equal(Color.red, slots[7].GetComponent<RawImage>().color);
+        Assert.Equal(Color.blue, slots[13].GetComponent<RawImage>().color);
+        Assert.Equal(Color.white, slots[12].GetComponent<RawImage>().color);
+    }
+
+    [Fact]
+    public void CopyPutsTheLogOnTheClipboard()
+    {
+        var scene = Students.Play();
+        scene.Click("load");
+        scene.Frame();
+
+        scene.Click("copy");
+
+        Assert.Equal("Couldn't find bat/sh file\n", GUIUtility.systemCopyBuffer);
+        Assert.True(scene.logText.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ExitQuitsTheApplication()
+    {
+        var scene = Students.Play();
+        var quit = false;
+        System.Action onQuit = () => { quit = true; };
+        Application.quitting += onQuit;
+
+        scene.Click("exit");
+
+        Application.quitting -= onQuit;
+        Assert.True(quit);
+    }
+
+    [Fact]
+    public void GeneratorDropsShortPuzzlesAndHandsOutTheRest()
+    {
+        var root = new GameObject("Generators");
+        var generator = root.AddComponent<Generator>();
+        var empty = new GameObject("Empty", root).AddComponent<Generator>();
+        var full = new Generator.SudokuPuzzle { values = new string('0', 80) + "9" };
+        generator.puzzles = new() { new Generator.SudokuPuzzle { values = new string('1', 35) }, full };
+        empty.puzzles = new() { new Generator.SudokuPuzzle { values = "123" } };
+
+        PlayerLoop.Play(root);
+
+        Assert.Same(full, generator.Get(0));
+        Assert.Null(generator.Get(1));
+        Assert.Same(full, generator.Randomize());
+        Assert.Null(empty.Randomize());
+        Assert.Equal(9, full.Get()[80]);
+    }
+
+    [Fact]
+    public void PlanningTypesMatchByName()
+    {
+        var scene = new Scene();
+        var actionList = new GameObject("Actions", scene.root).AddComponent<ActionList>();
+        typeof(ActionList).GetField("grid", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(actionList, scene.grid);
+        scene.Play();
+        Assert.Empty(actionList.actions);
+
+        var action = new GameObject("Move").AddComponent<Action>();
+        action.preconditions.Add(new Proposition { name = "At(t12)" });
+        Assert.True(action.Possible(new() { new Proposition { name = "Adj(t12,t07)" }, new Proposition { name = "At(t12)" } }));
+        Assert.False(action.Possible(new() { new Proposition { name = "At(t07)" } }));
+        Assert.Equal(new Variable("x"), new Variable("x"));
+
+        var domain = new Domain(new Variable("x"), new() { 1, 2 });
+        var copy = domain.clone();
+        Assert.Equal("x={1,2}", domain.ToString());
+        Assert.Throws<System.ArgumentException>(() => domain.getValue());
+        Assert.Throws<System.ArgumentException>(() => domain.set(3));
+        domain.set(2);
+        Assert.Equal(2, domain.getValue());
+        Assert.Equal("x={1,2}", copy.ToString());
+    }
+}
