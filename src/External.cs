@@ -27,7 +27,8 @@ public class External : MonoBehaviour
 
     public System.Action processExited;
 
-    private int time;
+    private int time = -1;
+    private int solved;
     private bool running;
 
     private void OnValidate()
@@ -38,6 +39,7 @@ public class External : MonoBehaviour
     public void RunTests()
     {
         time = maxTime;
+        solved = 0;
 
          // Stops any earlier timer so that two countdowns never run at once after a second start.
          StopAllCoroutines(); StartCoroutine(Timer());
@@ -56,9 +58,11 @@ public class External : MonoBehaviour
             time--;
         }
 
-        // When time is up the program is told "Done!" even if it already solved the goal.
+        // When time is up the program is told "Done!" even if it already solved the goal, and the
+        // number of goals solved is handed on.
         log.LogMsg("Sent: Done!");
         process.Write("Done!");
+        testsCompleted?.Invoke(solved);
     }
 
     internal string Load(string path)
@@ -82,9 +86,8 @@ public class External : MonoBehaviour
         process.Start();
 
 
-        // Takes the file name after the last '/' and drops its last four characters, so
-        // ".../ab12.bat" gives "ab12"; a Windows path with '\' keeps the full path.
-        var studentID = path.Substring(path.LastIndexOf("/")+1, path.Length - path.LastIndexOf("/")-5);
+        // The file name without its extension, so ".../ab12.bat" and ".../ab12.sh" give "ab12".
+        var studentID = System.IO.Path.GetFileNameWithoutExtension(path);
         Debug.Log(studentID);
         return studentID;
     }
@@ -107,12 +110,13 @@ public class External : MonoBehaviour
             {
                 log.LogMsg("Received: " + attempt);
 
-                // Stops reading after a solve; later output waits in the queue until the next test
-                // starts.
+                // Stops reading after a solve; while the timer runs the next goal follows until count
+                // goals are solved, otherwise later output waits in the queue until the next test starts.
                 if (TrySolution(attempt)) {
                     running = false;
                     log.LogMsg("Sent: Solved!");
                     process.Write("Solved!");
+                    if (time >= 0 && ++solved < count) { RunNext(); }
                 }
             }
         }

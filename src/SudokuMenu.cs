@@ -47,9 +47,8 @@ public class SudokuMenu : MonoBehaviour
 
         external.RunTests();
 
-        // Subscribed after the run starts and once per click, so repeated runs add repeated
-        // handlers.
-        external.testsCompleted += (success) => { File.AppendAllText("results.txt", studentID+":"+success+"\n"); };
+        // Set after the run starts; each click replaces the earlier handler, so a run writes one line.
+        external.testsCompleted = (success) => { File.AppendAllText("results.txt", studentID+":"+success+"\n"); };
     }
 
     public void Exit()

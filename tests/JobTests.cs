@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -21,28 +22,55 @@ public class JobTests
 
         scene.Click("load " + Students.Path("echo.sh"));
         Assert.True(scene.runTestsButton.interactable && scene.runTestButton.interactable);
+
+        Assert.Equal("ab12", scene.external.Load(Students.CopyToNewFolder("echo.sh", "ab12.bat")));
     }
 
     [Fact]
-    public void RunTestsCountsDownAndSaysDone()
+    public void RunTestsCountsDownSaysDoneAndWritesOneResultPerRun()
     {
         var scene = Students.Play(maxTime: 1);
-        scene.Click("load " + Students.Path("echo.sh"));
+        var student = Students.CopyToNewFolder("echo.sh", "ab12.sh");
 
+        foreach (var results in new[] { "ab12:0\n", "ab12:0\nab12:0\n" })
+        {
+            scene.Click("load " + student);
+            scene.Click("run");
+            Assert.Equal("0:1", scene.timerText.text);
+            Assert.False(scene.runTestsButton.interactable || scene.runTestButton.interactable);
+
+            Students.FrameUntil(scene, "got Done!");
+            Assert.Equal("0:0", scene.timerText.text);
+            Assert.Contains("Sent: Done!", scene.logText.text);
+            Assert.Equal(results, File.ReadAllText("results.txt"));
+        }
+    }
+
+    [Fact]
+    public void EachSolvedGoalCountsAndTheNextFollowsUntilCountAreSolved()
+    {
+        var scene = Students.Play(maxTime: 2, count: 2);
+        scene.Click("load " + Students.CopyToNewFolder("ping.sh", "ping.sh"));
         scene.Click("run");
-        Assert.Equal("0:1", scene.timerText.text);
-        Assert.False(scene.runTestsButton.interactable || scene.runTestButton.interactable);
 
-        Students.FrameUntil(scene, "got Done!");
-        Assert.Equal("0:0", scene.timerText.text);
-        Assert.Contains("Sent: Done!", scene.logText.text);
+        for (int solved = 1; solved <= 2; solved++)
+        {
+            scene.logText.text = "";
+            Students.FrameUntil(scene, "Received: Move(t12)");
+            Students.PaintGoal(scene);
+            Students.FrameUntil(scene, "Sent: Solved!");
+            Assert.Equal(solved < 2, scene.logText.text.Contains("Sent: Solved!\nSent: " + scene.testGrid.ToString()));
+        }
+
+        Students.FrameUntil(scene, "Sent: Done!");
+        Assert.Equal("ping:2\n", File.ReadAllText("results.txt"));
     }
 
     [Fact]
     public void RunTestResetsTheBoardAndSendsOneGoalMadeOnTheTestBoard()
     {
         var scene = Students.Play();
-        scene.Click("load " + Students.Path("echo.sh"));
+        scene.Click("load " + Students.CopyToNewFolder("ping.sh", "ping.sh"));
         scene.grid.Set(7, SudokuSlot.Colour.Red);
 
         scene.Click("test");
@@ -50,9 +78,14 @@ public class JobTests
         var goal = scene.testGrid.ToString();
         Assert.Equal(8, Regex.Matches(goal, @"(Red|Blue)\(").Count);
         Assert.StartsWith("At(t12),Adj(", scene.grid.ToString());
-        Students.FrameUntil(scene, "got " + goal);
         Assert.Contains("Sent: " + goal, scene.logText.text);
         Assert.Equal("", scene.timerText.text);
+
+        Students.FrameUntil(scene, "Received: Move(t12)");
+        Students.PaintGoal(scene);
+        Students.FrameUntil(scene, "Sent: Solved!");
+        Assert.EndsWith("Sent: Solved!\n", scene.logText.text);
+        Assert.False(File.Exists("results.txt"));
     }
 
     [Fact]

@@ -63,7 +63,7 @@ public class RuleTests
 
         Assert.Equal(8, painted.Count);
         Assert.False(goal.Equals(grid));
-        foreach (var i in painted) { grid.slots[i].value = testGrid.slots[i].value; }
+        Students.PaintGoal(scene);
         grid.slots.First(s => s.value == SudokuSlot.Colour.White).value = SudokuSlot.Colour.Red;
         Assert.True(goal.Equals(grid));
         Assert.False(goal.Equals(goal));

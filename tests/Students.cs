@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 using Xunit;
 
@@ -16,6 +17,30 @@ public static class Students
         var scene = new Scene(maxTime, count);
         scene.Play();
         return scene;
+    }
+
+    /// <summary>
+    /// Copies a student script into a new folder, under another name, and works there, where
+    /// results.txt is written.
+    /// </summary>
+    public static string CopyToNewFolder(string name, string newName)
+    {
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        Directory.SetCurrentDirectory(folder);
+        File.Copy(Path(name), System.IO.Path.Combine(folder, newName));
+        return System.IO.Path.Combine(folder, newName);
+    }
+
+    /// <summary>
+    /// Paints the live board's cells as the goal on the test board paints them.
+    /// </summary>
+    public static void PaintGoal(Scene scene)
+    {
+        for (int i = 0; i < 25; i++)
+        {
+            var value = scene.testGrid.slots[i].value;
+            if (value == SudokuSlot.Colour.Red || value == SudokuSlot.Colour.Blue) { scene.grid.slots[i].value = value; }
+        }
     }
 
     /// <summary>
