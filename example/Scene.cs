@@ -79,7 +79,7 @@ public class Scene
         return button;
     }
 
-    private static void Assign(object target, string field, object value)
+    public static void Assign(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }

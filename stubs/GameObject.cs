@@ -69,7 +69,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        private List<(IEnumerator routine, DateTime due)> coroutines = new List<(IEnumerator, DateTime)>();
+        private readonly List<(IEnumerator routine, DateTime due)> coroutines = new List<(IEnumerator, DateTime)>();
 
         /// <summary>
         /// Runs the coroutine at once up to its first yield; the player loop goes on with it when it
@@ -81,8 +81,9 @@ namespace UnityEngine
 
         internal void StepCoroutines()
         {
-            var due = coroutines.Where(c => c.due <= DateTime.Now).ToList();
-            coroutines = coroutines.Except(due).ToList();
+            var now = DateTime.Now;
+            var due = coroutines.FindAll(c => c.due <= now);
+            coroutines.RemoveAll(c => c.due <= now);
             foreach (var c in due) { Step(c.routine); }
         }
 

@@ -191,7 +191,7 @@ public class JobTests
     {
         var scene = new Scene();
         var actionList = new GameObject("Actions", scene.root).AddComponent<ActionList>();
-        typeof(ActionList).GetField("grid", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(actionList, scene.grid);
+        Scene.Assign(actionList, "grid", scene.grid);
         scene.Play();
         Assert.Empty(actionList.actions);
 
