@@ -5,8 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: builds the scene, plays it at about 50 frames a second until the application quits,
-/// prints each new log line and timer change, and takes one click a frame from standard input, a line each.
-/// Arguments: SECONDS GOALS.
+/// prints each new log line and timer change, and takes one click a frame from standard input, a
+/// line each. Arguments: SECONDS GOALS.
 /// </summary>
 public static class Program
 {
