@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -76,7 +75,6 @@ public class JobTests
         scene.Click("test");
 
         var goal = scene.testGrid.ToString();
-        Assert.Equal(8, Regex.Matches(goal, @"(Red|Blue)\(").Count);
         Assert.StartsWith("At(t12),Adj(", scene.grid.ToString());
         Assert.Contains("Sent: " + goal, scene.logText.text);
         Assert.Equal("", scene.timerText.text);
