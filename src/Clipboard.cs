@@ -4,11 +4,11 @@ using UnityEngine.UI;
 public class Clipboard : MonoBehaviour
 {
     private string msg;
-    private Text text;
+    [SerializeField] private Text text;
 
     /// <summary>
-    /// The child Text is only looked up in the editor when the component is validated, so it must
-    /// be assigned before play.
+    /// The child Text is looked up in the editor when the component is validated, and the scene
+    /// keeps it for play.
     /// </summary>
     private void OnValidate()
     {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -22,6 +23,7 @@ public class External : MonoBehaviour
     [SerializeField] private Log    log;
 
     private Subprocess process;
+    private ConcurrentQueue<System.Action> events = new ConcurrentQueue<System.Action>();
 
     public Action<int> testsCompleted;
 
@@ -77,11 +79,15 @@ public class External : MonoBehaviour
             return null;
         }
 
+        // A program loaded before is stopped, and its end no longer reaches the log or the menu.
+        if (process != null) { process.exited = process.error = null; process.Close(); }
+
         process = new Subprocess(path);
 
-        // Exit runs on the process event thread, not on Unity's main thread.
-        process.exited  += (a) => { Exit();        };
-        process.error += (msg) => { log.LogMsg(msg); };
+        // Exit and error lines come on the process event threads, so they wait for the next
+        // fixed step on Unity's main thread.
+        process.exited  += (a) => { events.Enqueue(Exit); };
+        process.error += (msg) => { events.Enqueue(() => log.LogMsg(msg)); };
 
         process.Start();
 
@@ -98,8 +104,15 @@ public class External : MonoBehaviour
         processExited?.Invoke();
     }
 
+    private void OnDestroy()
+    {
+        process?.Close();
+    }
+
     private void FixedUpdate()
     {
+        while (events.TryDequeue(out var call)) { call(); }
+
         // Reads at most one line per fixed step, so a burst of output is handled over several
         // steps.
         if (process != null && running) {

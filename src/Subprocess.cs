@@ -31,9 +31,8 @@ internal class Subprocess
             subProcess.StartInfo.Arguments = "\"" + fileName + "\"";
         }
         else {
-            // Raised from the constructor, before any handler can be attached, so it reaches no
-            // one.
-            error?.Invoke("This operating system is not supported");
+            // Thrown from the constructor, as no handler can be attached before it.
+            throw new PlatformNotSupportedException("This operating system is not supported");
         }
 
         subProcess.StartInfo.CreateNoWindow  = true;
@@ -81,10 +80,12 @@ internal class Subprocess
 
     private void OnExited(object sender, EventArgs e)
     {
+        // Waits until the last output lines are queued before the handler goes.
+        subProcess.WaitForExit();
         subProcess.OutputDataReceived -= OnOutputDataReceived;
         subProcess.Exited -= new EventHandler(OnExited);
 
-        exited?.Invoke(e.ToString());
+        exited?.Invoke(subProcess.ExitCode.ToString());
     }
 
     internal virtual void Close()

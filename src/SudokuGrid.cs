@@ -31,7 +31,7 @@ public class SudokuGrid : MonoBehaviour
 
     private void Start()
     {
-        // The robot starts at the centre, which is (2,2) for a 5-wide board, as Reset assumes.
+        // The robot starts at the centre, which is (2,2) for a 5-wide board.
         WallE = Slot(count/2, count/2); WallE.value = SudokuSlot.Colour.WallE;
     }
 
@@ -104,8 +104,8 @@ public class SudokuGrid : MonoBehaviour
 
         WallE.value = SudokuSlot.Colour.White;
         
-        // The restart cell is fixed at (2,2), not taken from count.
-        WallE = Slot(2, 2); WallE.value = SudokuSlot.Colour.WallE;
+        // The robot restarts at the centre, as in Start.
+        WallE = Slot(count/2, count/2); WallE.value = SudokuSlot.Colour.WallE;
     }
 
     public override string ToString()

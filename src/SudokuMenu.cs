@@ -16,8 +16,11 @@ public class SudokuMenu : MonoBehaviour
     private void OnValidate()
     {
         external = GetComponent<External>();
-        // Registered in the editor validate step, so the handler may be added more than once or
-        // not at all at play time.
+    }
+
+    private void Start()
+    {
+        // Registered once at play time, as the scene keeps no handler.
         external.processExited += () => { runTestsButton.interactable = false; runTestButton.interactable = false; };
     }
 

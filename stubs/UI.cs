@@ -18,7 +18,16 @@ namespace UnityEngine.UI
 
     public class Text : MonoBehaviour
     {
-        public string text = "";
+        private string _text = "";
+
+        /// <summary>
+        /// As in the engine, only the main thread, the one that plays the scene, may set it.
+        /// </summary>
+        public string text
+        {
+            get { return _text; }
+            set { PlayerLoop.CheckMainThread("Text.text"); _text = value; }
+        }
     }
 
     public class RawImage : MonoBehaviour

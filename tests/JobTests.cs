@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -119,6 +120,15 @@ public class JobTests
         Students.FrameUntil(scene, "Your program exited!");
         Students.FrameUntil(scene, "oops");
         Assert.False(scene.runTestsButton.interactable || scene.runTestButton.interactable);
+
+        var process = new Subprocess(Students.Path("quits.sh"));
+        var exited = false;
+        process.exited += (code) => { exited = true; };
+        process.Start();
+        SpinWait.SpinUntil(() => exited, 10000);
+        var lines = 0;
+        while (process.Read() != null) { lines++; }
+        Assert.Equal(3000, lines);
     }
 
     [Fact]
