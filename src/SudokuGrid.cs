@@ -48,9 +48,9 @@ public class SudokuGrid : MonoBehaviour
         if ((System.Math.Abs(WallE.row - row) <= 1 && WallE.column == col) || (System.Math.Abs(WallE.column - col) <= 1 && WallE.row == row)) {
             var slot = Slot(row, col);
 
-            // Only White (0) cells can be painted, so painted cells and the robot's cell are
+            // Only White cells can be painted, so painted cells and the robot's cell are
             // refused.
-            if (slot != null && (int)slot.value == 0) {
+            if (slot != null && slot.value == SudokuSlot.Colour.White) {
 
                 slot.value = colour;
 
@@ -75,7 +75,7 @@ public class SudokuGrid : MonoBehaviour
             var slot = Slot(row, col);
 
             // The robot can't enter a painted cell; its old cell is set back to White.
-            if (slot != null && (int)slot.value == 0)
+            if (slot != null && slot.value == SudokuSlot.Colour.White)
             {
                 WallE.value = SudokuSlot.Colour.White;
 
@@ -93,7 +93,7 @@ public class SudokuGrid : MonoBehaviour
         if (row >= count || row < 0 || col >= count || col < 0) { return null; }
 
         // Out-of-range coordinates give null; a missing in-range slot throws from First.
-        return slots.First(z => z.row == row && z.column == col);
+        return slots.First(slot => slot.row == row && slot.column == col);
     }
 
     internal void Reset()
@@ -114,16 +114,16 @@ public class SudokuGrid : MonoBehaviour
 
         for (int i = 0; i < slots.Count; i++)
         {
-            SudokuSlot w = slots[i];
+            SudokuSlot slot = slots[i];
 
-            if (w.value == SudokuSlot.Colour.WallE) {
+            if (slot.value == SudokuSlot.Colour.WallE) {
                 r += string.Format("At({0}),", slots[i].label);
             }
-            else if (w.value == SudokuSlot.Colour.Blue)
+            else if (slot.value == SudokuSlot.Colour.Blue)
             {
                 r += string.Format("Blue({0}),", slots[i].label);
             }
-            else if (w.value == SudokuSlot.Colour.Red)
+            else if (slot.value == SudokuSlot.Colour.Red)
             {
                 r += string.Format("Red({0}),", slots[i].label);
             }
@@ -132,26 +132,26 @@ public class SudokuGrid : MonoBehaviour
         // Each adjacency is written from both ends, so every edge shows up twice.
         for (int i = 0; i < slots.Count; i++)
         {
-            SudokuSlot w = slots[i];
+            SudokuSlot slot = slots[i];
 
-            if (w.row > 0) {
-                SudokuSlot a = Slot(w.row - 1, w.column);
-                r += string.Format("Adj({0},{1}),", slots[i].label, a.label);
+            if (slot.row > 0) {
+                SudokuSlot neighbour = Slot(slot.row - 1, slot.column);
+                r += string.Format("Adj({0},{1}),", slots[i].label, neighbour.label);
             }
-            if (w.row < count - 1)
+            if (slot.row < count - 1)
             {
-                SudokuSlot a = Slot(w.row + 1, w.column);
-                r += string.Format("Adj({0},{1}),", slots[i].label, a.label);
+                SudokuSlot neighbour = Slot(slot.row + 1, slot.column);
+                r += string.Format("Adj({0},{1}),", slots[i].label, neighbour.label);
             }
-            if (w.column > 0)
+            if (slot.column > 0)
             {
-                SudokuSlot a = Slot(w.row, w.column - 1);
-                r += string.Format("Adj({0},{1}),", slots[i].label, a.label);
+                SudokuSlot neighbour = Slot(slot.row, slot.column - 1);
+                r += string.Format("Adj({0},{1}),", slots[i].label, neighbour.label);
             }
-            if (w.column < count - 1)
+            if (slot.column < count - 1)
             {
-                SudokuSlot a = Slot(w.row, w.column + 1);
-                r += string.Format("Adj({0},{1}),", slots[i].label, a.label);
+                SudokuSlot neighbour = Slot(slot.row, slot.column + 1);
+                r += string.Format("Adj({0},{1}),", slots[i].label, neighbour.label);
             }
         }
 
