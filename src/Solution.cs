@@ -16,11 +16,11 @@ public class Solution
         this.grid = grid;
         this.grid.Reset();
 
-        int move = 0, attempts = 0;
+        int painted = 0, attempts = 0;
 
-        float dir = 0.7f;
+        float moveChance = 0.7f;
 
-        while (move < max)
+        while (painted < max)
         {
             attempts++;
 
@@ -29,23 +29,23 @@ public class Solution
             if (attempts > 100)
             {
                 grid.Reset();
-                move = 0;
+                painted = 0;
                 attempts = 0;
-                dir = 0.7f;
+                moveChance = 0.7f;
             }
 
 
             // Early on a move is likely (0.7); each move lowers that chance by 0.01, down to 0.1,
             // so painting becomes more likely over time.
-            if (UnityEngine.Random.Range(0f,1f) <= dir) {
+            if (UnityEngine.Random.Range(0f,1f) <= moveChance) {
                 
                 ChooseDirection();
-                dir -= 0.01f;
-                dir = Mathf.Max(0.1f, dir);
+                moveChance -= 0.01f;
+                moveChance = Mathf.Max(0.1f, moveChance);
             }
             else {
 
-                if (ChooseColor()) { move++; }
+                if (ChooseColor()) { painted++; }
             }
         }
     }
