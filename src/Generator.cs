@@ -51,9 +51,7 @@ public class Generator : MonoBehaviour
     {
         // Returns null when no puzzle is left after filtering.
         if (puzzles.Count > 0) {
-            var r = Random.Range(0, puzzles.Count);
-            SudokuPuzzle puzzle = puzzles[r];
-            return puzzle;
+            return puzzles[Random.Range(0, puzzles.Count)];
         }
 
         return null;
