@@ -47,8 +47,8 @@ internal class Subprocess
         subProcess.EnableRaisingEvents = true;
 
         subProcess.OutputDataReceived += OnOutputDataReceived;
-        subProcess.ErrorDataReceived += OnOutputErrorReceived;
-        subProcess.Exited +=  new EventHandler(OnExited);
+        subProcess.ErrorDataReceived += OnErrorDataReceived;
+        subProcess.Exited += OnExited;
     }
 
     internal void Start()
@@ -71,7 +71,7 @@ internal class Subprocess
         }
     } 
 
-    private void OnOutputErrorReceived(object sender, DataReceivedEventArgs e) {
+    private void OnErrorDataReceived(object sender, DataReceivedEventArgs e) {
 
         if (e.Data != null) {
             error?.Invoke(e.Data); 
@@ -83,7 +83,7 @@ internal class Subprocess
         // Waits until the last output lines are queued before the handler goes.
         subProcess.WaitForExit();
         subProcess.OutputDataReceived -= OnOutputDataReceived;
-        subProcess.Exited -= new EventHandler(OnExited);
+        subProcess.Exited -= OnExited;
 
         exited?.Invoke(subProcess.ExitCode.ToString());
     }
@@ -91,7 +91,7 @@ internal class Subprocess
     internal virtual void Close()
     {
         // Kill is only called while the process is still running.
-        if (subProcess != null && !subProcess.HasExited) { subProcess.Kill(); } // If the process is null or has already exited, kill call will crush the app
+        if (subProcess != null && !subProcess.HasExited) { subProcess.Kill(); }
     }
 
     internal virtual string Read()
