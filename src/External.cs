@@ -86,7 +86,7 @@ public class External : MonoBehaviour
 
         // Exit and error lines come on the process event threads, so they wait for the next
         // fixed step on Unity's main thread.
-        process.exited  += (a) => { events.Enqueue(Exit); };
+        process.exited  += (code) => { events.Enqueue(Exit); };
         process.error += (msg) => { events.Enqueue(() => log.LogMsg(msg)); };
 
         process.Start();

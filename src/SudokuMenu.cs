@@ -51,7 +51,7 @@ public class SudokuMenu : MonoBehaviour
         external.RunTests();
 
         // Set after the run starts; each click replaces the earlier handler, so a run writes one line.
-        external.testsCompleted = (success) => { File.AppendAllText("results.txt", studentID+":"+success+"\n"); };
+        external.testsCompleted = (solved) => { File.AppendAllText("results.txt", studentID+":"+solved+"\n"); };
     }
 
     public void Exit()
