@@ -10,7 +10,7 @@ public class Variable
     public override bool Equals(object other)
     {
         // Equal by name; a null name on this side throws.
-        return other is Variable && name.Equals(((Variable)other).name);
+        return other is Variable variable && name.Equals(variable.name);
     }
 
     public override int GetHashCode()
